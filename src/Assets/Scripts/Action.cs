@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class Action : ScriptableObject
+{
+    public abstract void Act(FiniteStateMachine fsm);
+}

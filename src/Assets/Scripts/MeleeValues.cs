@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MeleeValues : MonoBehaviour
+{
+    public float currentTimer = 0f;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[CreateAssetMenu(menuName = "Finite State Machine/Action/Stop")]
+public class StopAction : Action
+{
+    public override void Act(FiniteStateMachine fsm)
+    {
+        fsm.GetAgent().Stop();           
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public static class StoredTeleport
+{
+    public static Vector3 position;
+    public static bool teleported;
+}
