@@ -100,11 +100,9 @@ public class FiniteStateMachine : MonoBehaviour
             {
                 State goalState = transition.GetTargetState();
                 availableActions.Add(currentState.GetExitAction());
+                availableActions.Add(transition.action);
                 availableActions.Add(goalState.GetEntryAction());
 
-                if (goalState.entryAction != null) {
-                    goalState.entryAction.Act(this);
-                }
                 currentState = goalState;
             }
             else

@@ -6,5 +6,6 @@ public class VanishAction : Action
     public override void Act(FiniteStateMachine fsm)
     {
         fsm.TryGetComponent<StalkerEnemy>(out StalkerEnemy stalkerEnemy);
+        if (stalkerEnemy) Destroy(stalkerEnemy.gameObject);
     }
 }

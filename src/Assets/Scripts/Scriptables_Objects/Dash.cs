@@ -19,6 +19,7 @@ public class Dash : Abilities
                 Vector3 direction = player.transform.forward * player.zInput + player.transform.right * player.xInput;
                 player.rb.velocity = direction * moveForce;
                 player.healthScript.immortality = true;
+                player.immortalityTimer = immortalityTimer;
                 player.dashing = true;
             }
         }

@@ -62,14 +62,17 @@ public class PlayerSight : MonoBehaviour
                     if(target != null)
                     {   
                         target.Looking(null, false);
+                        canSee.Clear();
                     }
 
                     target = cur;
+                    canSee.Add(hit.collider.gameObject);
                 }
             }
             else if(target != null)
             {
                 target.Looking(null, false);
+                canSee.Clear();
                 target = null;
             }
             

@@ -23,6 +23,7 @@ public class NavMeshAgentController : MonoBehaviour
 		if (agent.IsAtDestination())
 		{
 			Stop();
+			agent.isStopped = false;
 			currentTarget = position;
 			return agent.SetDestination(position);
 		}

@@ -8,7 +8,7 @@ public class PlayerLook : MonoBehaviour , ILookAround
     // Start is called before the first frame update
     void Start()
     {
-        
+        PlayerSight.gameObjects.AddLast(gameObject);
     }
 
     // Update is called once per frame

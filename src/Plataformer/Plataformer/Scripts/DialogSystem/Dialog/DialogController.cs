@@ -64,7 +64,7 @@ public class DialogController : MonoBehaviour
         dialogsQueue.Clear(); //limpa a fila, permite reiniciar o processo.
         if (dialogs.Count > 0)
         {
-            for (int i = dialogs.Count - 1; i >= 0; i--)
+            for (int i = 0; i < dialogs.Count; i++)
             {
                 dialogsQueue.Enqueue(dialogs[i]); //enfileira em ordem inversa, com isso, o primeiro dequeue terá o primeiro conteúdo.
             }
