@@ -172,6 +172,7 @@ public static class Scenes
         Host.Set(button, "buttonTime", 5f);
         Host.Set(button, "interactButton", new GameObject("Interact"));
         Host.Set(button, "dialogueController", dialog);
+        button.gameObject.AddComponent<DialogTester>().controller = dialog;
 
         PauseMenuBehaviour pause = Add<PauseMenuBehaviour>("Pause Menu");
         pause.menu = new GameObject("Menu");
