@@ -20,19 +20,19 @@ namespace UnityEngine
     {
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
-        bool started;
+        bool playing;
         double startTime;
 
-        public bool isPlaying => started && clip != null && (loop || AudioSettings.dspTime < startTime + clip.length);
+        public bool isPlaying => playing && clip != null && (loop || AudioSettings.dspTime < startTime + clip.length);
 
         public void Play() => PlayScheduled(AudioSettings.dspTime);
         public void PlayScheduled(double time)
         {
             if (clip == null) return;
-            started = true;
+            playing = true;
             startTime = time;
         }
-        public void Stop() => started = false;
+        public void Stop() => playing = false;
     }
 }
 
