@@ -61,7 +61,7 @@ namespace UnityEngine
                     if (ft == typeof(string)) f.SetValue(o, "");
                     else if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
                     else if (ft.IsClass && !ft.IsAbstract && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft)
-                        && (ft.IsSerializable || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
+                        && (ft.IsDefined(typeof(SerializableAttribute), false) || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
                         f.SetValue(o, Activator.CreateInstance(ft));
                 }
         }
