@@ -113,7 +113,8 @@ public static class Scenes
         };
         CharacterMovement movement = player.AddComponent<CharacterMovement>();
         Host.Set(movement, "playerSpeed", 300f);
-        Host.Set(movement, "jumpForce", 8f);
+        Host.Set(movement, "jumpForce", 20f);
+        Host.Set(movement, "GroundDis", 1.1f);
         Host.Set(movement, "cameraTransform", camera.transform);
         Health health = player.AddComponent<Health>();
         health.hp = 100;
