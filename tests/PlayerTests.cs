@@ -21,8 +21,6 @@ public class PlayerTests : Play
         Assert.InRange(p.transform.position.x, 2.5f, 3.5f);
         Assert.InRange(p.transform.position.z, -0.1f, 0.1f);
         Assert.True(p.transform.forward.x > 0.99f);
-        Host.Set(m, "jumpForce", 20f);
-        Host.Set(m, "GroundDis", 1.1f); // the level's 2 counts a jump under 1 unit high as ground
         Run(1, KeyCode.Space); Run(10);
         Assert.True(p.transform.position.y > 3);
         Run(1, KeyCode.Space); Run(2);
