@@ -129,7 +129,7 @@ public class MenuTests : Play
         var menu = Get<MainMenuBehaviour>("Main Menu");
         var label = Add<TextMeshProUGUI>("Label");
         menu.ButtonOverlay(label);
-        Assert.Equal(new Color32(255, 212, 73, 255), (Color32)label.color);
+        Assert.Equal((Color)new Color32(255, 212, 73, 255), label.color);
         menu.ButtonExitOverlay(label);
         Assert.Equal(Color.white, label.color);
         menu.Quit();

@@ -61,13 +61,11 @@ namespace UnityEngine.Video
         public event EventHandler loopPointReached;
 
         public VideoClip clip { get; set; }
-        public bool isPrepared { get; private set; }
         public bool isPlaying { get; private set; }
         float startTime;
 
-        public void Prepare() => isPrepared = true;
+        public void Prepare() { }
         public void Play() { isPlaying = true; startTime = Time.unscaledTime; }
-        public void Stop() => isPlaying = false;
 
         void Update()
         {

@@ -61,11 +61,6 @@ namespace UnityEngine
             if (sq == 0f || (maxDistanceDelta >= 0f && sq <= maxDistanceDelta * maxDistanceDelta)) return target;
             return current + d / MathF.Sqrt(sq) * maxDistanceDelta;
         }
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-        }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
@@ -190,37 +185,16 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public const float PI = MathF.PI;
         public const float Deg2Rad = MathF.PI / 180f;
         public const float Rad2Deg = 180f / MathF.PI;
-        public const float Infinity = float.PositiveInfinity;
-        public const float Epsilon = float.Epsilon;
 
         public static float Abs(float f) => MathF.Abs(f);
-        public static int Abs(int v) => Math.Abs(v);
-        public static float Sqrt(float f) => MathF.Sqrt(f);
-        public static float Sin(float f) => MathF.Sin(f);
-        public static float Cos(float f) => MathF.Cos(f);
-        public static float Atan2(float y, float x) => MathF.Atan2(y, x);
-        public static float Acos(float f) => MathF.Acos(f);
-        public static float Asin(float f) => MathF.Asin(f);
         public static float Pow(float f, float p) => MathF.Pow(f, p);
         public static float Log10(float f) => MathF.Log10(f);
-        public static float Log(float f) => MathF.Log(f);
-        public static float Log(float f, float p) => MathF.Log(f, p);
         public static float Min(float a, float b) => a < b ? a : b;
         public static float Max(float a, float b) => a > b ? a : b;
-        public static int Min(int a, int b) => a < b ? a : b;
-        public static int Max(int a, int b) => a > b ? a : b;
         public static float Clamp(float v, float min, float max) => v < min ? min : (v > max ? max : v);
-        public static int Clamp(int v, int min, int max) => v < min ? min : (v > max ? max : v);
         public static float Clamp01(float v) => v < 0f ? 0f : (v > 1f ? 1f : v);
-        public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-        public static bool Approximately(float a, float b) =>
-            MathF.Abs(b - a) < MathF.Max(1e-6f * MathF.Max(MathF.Abs(a), MathF.Abs(b)), Epsilon * 8f);
-        public static float Sign(float f) => f >= 0f ? 1f : -1f;
-        public static int RoundToInt(float f) => (int)MathF.Round(f);
-        public static int FloorToInt(float f) => (int)MathF.Floor(f);
     }
 
     public struct Color
@@ -231,12 +205,10 @@ namespace UnityEngine
 
         public static Color red => new Color(1f, 0f, 0f, 1f);
         public static Color green => new Color(0f, 1f, 0f, 1f);
-        public static Color blue => new Color(0f, 0f, 1f, 1f);
         public static Color white => new Color(1f, 1f, 1f, 1f);
         public static Color black => new Color(0f, 0f, 0f, 1f);
         public static Color yellow => new Color(1f, 0.92156863f, 0.015686275f, 1f);
         public static Color clear => new Color(0f, 0f, 0f, 0f);
-        public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1f);
 
         public static Color Lerp(Color a, Color b, float t)
         {
@@ -257,8 +229,6 @@ namespace UnityEngine
     {
         public byte r, g, b, a;
         public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-        static byte B(float f) => (byte)MathF.Round(Mathf.Clamp01(f) * 255f);
-        public static implicit operator Color32(Color c) => new Color32(B(c.r), B(c.g), B(c.b), B(c.a));
     }
 
     public static class Random
@@ -267,7 +237,6 @@ namespace UnityEngine
         public static void InitState(int seed) { rng = new System.Random(seed); }
 
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
-        public static float Range(float min, float max) => min + (max - min) * value;
         // Uniform in [0, 1], both ends included.
         public static float value => rng.Next(0, 16777217) / 16777216f;
         public static Vector2 insideUnitCircle

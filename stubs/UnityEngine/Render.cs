@@ -36,7 +36,6 @@ namespace UnityEngine
     {
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
     }
 
     public class Animator : Behaviour
