@@ -6,76 +6,76 @@ using Xunit;
 public class AiTests : Play
 {
     static string log = "";
-    class R : Action { public string s = ""; public override void Act(FiniteStateMachine f) => log += s; }
-    class F : Condition { public bool on; protected override bool Test(FiniteStateMachine f) => on; }
-    FiniteStateMachine e;
-    Health p;
-    GameObject g => e.gameObject;
-    Vector3 At => e.transform.position;
-    float D(Vector3 v) => Vector3.Distance(At, v);
-    void Is(State s) => Assert.Same(s, e.currentState);
+    class Recorder : Action { public string s = ""; public override void Act(FiniteStateMachine f) => log += s; }
+    class Switch : Condition { public bool on; protected override bool Test(FiniteStateMachine f) => on; }
+    FiniteStateMachine enemy;
+    Health target;
+    GameObject enemyObject => enemy.gameObject;
+    Vector3 At => enemy.transform.position;
+    float DistanceTo(Vector3 v) => Vector3.Distance(At, v);
+    void AssertIn(State s) => Assert.Same(s, enemy.currentState);
 
-    static R Rc(string s) => Asset<R>(("s", s));
-    static F Fl(bool on = false) => Asset<F>(("on", on));
-    static List<T> L<T>(params T[] a) => a.ToList();
-    static Vector3 V(float x, float z, float y = 0) => new Vector3(x, y, z);
-    static State S(params Action[] a) { State s = Asset<State>(); s.actions = a; return s; }
-    static void Go(State from, Condition c, State to, int w = 0, Action a = null) =>
+    static Recorder Record(string s) => Asset<Recorder>(("s", s));
+    static Switch Switched(bool on = false) => Asset<Switch>(("on", on));
+    static List<T> ListOf<T>(params T[] a) => a.ToList();
+    static Vector3 Flat(float x, float z, float y = 0) => new Vector3(x, y, z);
+    static State StateOf(params Action[] a) { State s = Asset<State>(); s.actions = a; return s; }
+    static void Link(State from, Condition c, State to, int w = 0, Action a = null) =>
         from.transitions = from.transitions.Append(Asset<Transition>(("condition", c), ("goalState", to), ("weight", w), ("action", a))).ToArray();
 
-    static Health Hp(GameObject g)
+    static Health Target(GameObject enemyObject)
     {
-        g.AddComponent<Rigidbody>().isKinematic = true;
-        Scenes.Box(g, Vector3.one);
-        return Host.Set(g.AddComponent<Health>(), "hp", 100f);
+        enemyObject.AddComponent<Rigidbody>().isKinematic = true;
+        Scenes.Box(enemyObject, Vector3.one);
+        return Host.Set(enemyObject.AddComponent<Health>(), "hp", 100f);
     }
 
     void Build(State s, Vector3 at = default, Vector3 q = default, System.Action more = null, System.Type model = null) => Scene(() =>
     {
         log = "";
-        (p = Hp(new GameObject("P"))).transform.position = q;
-        p.gameObject.AddComponent<Mana>();
-        e = Add<FiniteStateMachine>("E", at);
-        g.AddComponent<UnityEngine.AI.NavMeshAgent>();
-        g.AddComponent<NavMeshAgentController>();
-        (e.initialState, e.target) = (s, p.transform);
-        Add<Animator>("M", at, e.transform).gameObject.AddComponent(model ?? typeof(AnimationController));
+        (target = Target(new GameObject("P"))).transform.position = q;
+        target.gameObject.AddComponent<Mana>();
+        enemy = Add<FiniteStateMachine>("E", at);
+        enemyObject.AddComponent<UnityEngine.AI.NavMeshAgent>();
+        enemyObject.AddComponent<NavMeshAgentController>();
+        (enemy.initialState, enemy.target) = (s, target.transform);
+        Add<Animator>("M", at, enemy.transform).gameObject.AddComponent(model ?? typeof(AnimationController));
         more?.Invoke();
     });
 
-    void Ways(params Vector3[] w) => e.GetComponent<NavMeshAgentController>().waypoints.AddRange(w.Select(v => Add<Waypoint>("W", v)));
+    void Ways(params Vector3[] w) => enemy.GetComponent<NavMeshAgentController>().waypoints.AddRange(w.Select(v => Add<Waypoint>("W", v)));
 
-    static bool Run1() { Run(1); return true; }
+    static bool Step() { Run(1); return true; }
 
     bool Reach(Vector3 to)
     {
         for (int i = 0; i < 600; i++)
-            if (Run1() && D(to) < .01f) return true;
+            if (Step() && DistanceTo(to) < .01f) return true;
         return false;
     }
 
     [Fact]
     public void StateMachine()
     {
-        State a = S(Rc("a")), b = S(Rc("b"), Asset<DebugAction>());
-        (a.exitAction, b.entryAction) = (Asset<ActionListAction>(("actionList", L<Action>(Rc("x"), Asset<AngleOffSet>(("angleOffSet", 90f))))), Rc("e"));
-        F f = Fl();
-        Go(a, f, b, 0, Rc("t"));
+        State a = StateOf(Record("a")), b = StateOf(Record("b"), Asset<DebugAction>());
+        (a.exitAction, b.entryAction) = (Asset<ActionListAction>(("actionList", ListOf<Action>(Record("x"), Asset<AngleOffSet>(("angleOffSet", 90f))))), Record("e"));
+        Switch f = Switched();
+        Link(a, f, b, 0, Record("t"));
         Build(a);
         Run(2); f.on = true; Run(1); Assert.Equal("aaxte", log);
         Run(1); Assert.Equal("aaxteb", log);
-        Assert.Equal(90, e.transform.eulerAngles.y, 2);
-        Is(b);
+        Assert.Equal(90, enemy.transform.eulerAngles.y, 2);
+        AssertIn(b);
     }
 
     [Fact]
     public void Patrol()
     {
-        State init = S(Asset<InitiatePatrolAction>()), walk = S(Asset<PatrolAction>()), stop = S(Asset<StopAction>());
-        F go = Fl(), halt = Fl();
-        Vector3 w1 = V(6, 0), w2 = V(-6, 0);
-        Go(init, go, walk); Go(walk, halt, stop);
-        Build(init, V(-3, 0), V(0, 9), () => Ways(w1, w2));
+        State init = StateOf(Asset<InitiatePatrolAction>()), walk = StateOf(Asset<PatrolAction>()), stop = StateOf(Asset<StopAction>());
+        Switch go = Switched(), halt = Switched();
+        Vector3 w1 = Flat(6, 0), w2 = Flat(-6, 0);
+        Link(init, go, walk); Link(walk, halt, stop);
+        Build(init, Flat(-3, 0), Flat(0, 9), () => Ways(w1, w2));
         Assert.True(Reach(w2));
         go.on = true;
         Assert.True(Reach(w1) && Reach(w2) && Reach(w1));
@@ -87,43 +87,43 @@ public class AiTests : Play
     [Fact]
     public void Wander()
     {
-        Build(S(Asset<WanderAction>(("wanderingRange", 3f))), V(10, 10), default, () => g.AddComponent<EnemyWanderingValues>());
+        Build(StateOf(Asset<WanderAction>(("wanderingRange", 3f))), Flat(10, 10), default, () => enemyObject.AddComponent<EnemyWanderingValues>());
         var to = new HashSet<Vector3>();
-        for (int i = 0; i < 600; i++, to.Add(e.GetAgent().currentTarget))
-            Assert.True(Run1() && D(V(10, 10)) < 3.01f);
+        for (int i = 0; i < 600; i++, to.Add(enemy.GetAgent().currentTarget))
+            Assert.True(Step() && DistanceTo(Flat(10, 10)) < 3.01f);
         Assert.True(to.Count > 3);
     }
 
     [Fact]
     public void SpotAndChase()
     {
-        State idle = S(), chase = S(Asset<MoveTowardsAction>(("stopDistance", 2f))), caught = S(Asset<StopAction>(), Asset<LookAtAction>(("needY", true)));
-        Go(idle, Asset<CanSeeCondition>(("viewAngle", 45f), ("viewDistance", 12f)), chase);
-        Go(chase, Asset<IsNear>(("distance", 2f)), caught);
-        Build(idle, default, V(0, -5));
-        Run(5); p.transform.position = V(0, 14);
-        Run(5); Is(idle);
-        p.transform.position = V(4, 8);
-        Run(1); Is(chase);
-        Run(150); Is(caught);
-        Assert.True(D(p.transform.position) < 2);
-        p.transform.position = At + V(0, 3, 3);
-        Run(1); Assert.Equal(.707f, e.transform.forward.y, 2);
+        State idle = StateOf(), chase = StateOf(Asset<MoveTowardsAction>(("stopDistance", 2f))), caught = StateOf(Asset<StopAction>(), Asset<LookAtAction>(("needY", true)));
+        Link(idle, Asset<CanSeeCondition>(("viewAngle", 45f), ("viewDistance", 12f)), chase);
+        Link(chase, Asset<IsNear>(("distance", 2f)), caught);
+        Build(idle, default, Flat(0, -5));
+        Run(5); target.transform.position = Flat(0, 14);
+        Run(5); AssertIn(idle);
+        target.transform.position = Flat(4, 8);
+        Run(1); AssertIn(chase);
+        Run(150); AssertIn(caught);
+        Assert.True(DistanceTo(target.transform.position) < 2);
+        target.transform.position = At + Flat(0, 3, 3);
+        Run(1); Assert.Equal(.707f, enemy.transform.forward.y, 2);
     }
 
     [Fact]
     public void Investigate()
     {
-        State calm = S(), look = S(Asset<global::Investigate>(("timerName", "t"), ("time", 1f))), back = S();
+        State calm = StateOf(), look = StateOf(Asset<global::Investigate>(("timerName", "t"), ("time", 1f))), back = StateOf();
         look.entryAction = Asset<EntryActionInvestigate>();
-        back.entryAction = Asset<ActionListAction>(("actionList", L<Action>(Asset<PlayBoolAnimation>(("name", "Alert")), Asset<SetBoolAction>(("nameBool", "Idle")), Asset<ModelTransformsControlEntryAction>())));
-        Go(calm, null, look);
-        Go(look, Asset<EndOfTimerCondition>(("timerName", "t"), ("time", 1f)), back);
-        Build(calm, default, V(3, 4));
-        Animator m = e.animationController.animator;
-        Run(100); Assert.True(D(V(3, 4)) < .01f && m.GetBool("Idle"));
-        Is(look);
-        Run(70); Is(back);
+        back.entryAction = Asset<ActionListAction>(("actionList", ListOf<Action>(Asset<PlayBoolAnimation>(("name", "Alert")), Asset<SetBoolAction>(("nameBool", "Idle")), Asset<ModelTransformsControlEntryAction>())));
+        Link(calm, null, look);
+        Link(look, Asset<EndOfTimerCondition>(("timerName", "t"), ("time", 1f)), back);
+        Build(calm, default, Flat(3, 4));
+        Animator m = enemy.animationController.animator;
+        Run(100); Assert.True(DistanceTo(Flat(3, 4)) < .01f && m.GetBool("Idle"));
+        AssertIn(look);
+        Run(70); AssertIn(back);
         Assert.True(m.GetBool("Alert") && !m.GetBool("Idle"));
         Assert.Equal(Quaternion.identity, m.transform.rotation);
     }
@@ -131,99 +131,99 @@ public class AiTests : Play
     [Fact]
     public void MeleeAttack()
     {
-        Build(S(Asset<AttackAction>(("damage", 10f), ("timerTotal", 1f))), default, V(0, 1.5f), () => g.AddComponent<Rigidbody>().isKinematic = true, typeof(MeleeAnimationController));
-        Host.Set(e.animationController, "damage", 5f);
-        Run(70); Assert.Equal(90, p.hp);
-        Run(40); Assert.Equal(90, p.hp);
-        Run(20); Assert.Equal(80, p.hp);
-        ((MeleeAnimationController)e.animationController).Attack();
-        Assert.Equal(75, p.hp);
+        Build(StateOf(Asset<AttackAction>(("damage", 10f), ("timerTotal", 1f))), default, Flat(0, 1.5f), () => enemyObject.AddComponent<Rigidbody>().isKinematic = true, typeof(MeleeAnimationController));
+        Host.Set(enemy.animationController, "damage", 5f);
+        Run(70); Assert.Equal(90, target.hp);
+        Run(40); Assert.Equal(90, target.hp);
+        Run(20); Assert.Equal(80, target.hp);
+        ((MeleeAnimationController)enemy.animationController).Attack();
+        Assert.Equal(75, target.hp);
     }
 
     [Fact]
     public void RangedAttack()
     {
-        Build(null, default, V(0, 6), () =>
+        Build(null, default, Flat(0, 6), () =>
         {
             GameObject b = new GameObject("B");
             b.AddComponent<Rigidbody>().useGravity = false;
             Scenes.Box(b, Vector3.one * .2f);
             b.AddComponent<Bullet>();
-            e.initialState = S(Asset<AttackRanged>(("bulletPrefab", Host.Prefab(b)), ("bulletVelocity", 10f), ("coolDown", 9f), ("offSet", 1.5f)));
-            p.tag = "Player";
-            p.parry = true;
-            Host.Set(p, "timer", 99f);
+            enemy.initialState = StateOf(Asset<AttackRanged>(("bulletPrefab", Host.Prefab(b)), ("bulletVelocity", 10f), ("coolDown", 9f), ("offSet", 1.5f)));
+            target.tag = "Player";
+            target.parry = true;
+            Host.Set(target, "timer", 99f);
         });
-        Run(60); Assert.True(GameObject.Find("B(Clone)") && p.hp == 100);
+        Run(60); Assert.True(GameObject.Find("B(Clone)") && target.hp == 100);
         Run(250); Assert.Null(GameObject.Find("B(Clone)"));
-        p.parry = false;
-        Run(280); Assert.True(GameObject.Find("B(Clone)") == null && p.hp == 90);
+        target.parry = false;
+        Run(280); Assert.True(GameObject.Find("B(Clone)") == null && target.hp == 90);
     }
 
     [Fact]
     public void FleeAndRecover()
     {
-        State fight = S(), flee = S(Asset<RunAwayAction>(("maxDistance", 3f))), rest = S(Asset<RecoveryAction>(("regenerationRate", 50f)));
-        Go(fight, Asset<AndCondition>(("andConditions", L<Condition>(Asset<OnDamageTaken>(("distance", 5f)), Asset<LowHealthCondition>(("lowhpvalue", 40f))))), flee);
-        Go(flee, Asset<IsAtDestinationCondition>(), rest);
-        Go(rest, Asset<FullHealthCondition>(), fight);
+        State fight = StateOf(), flee = StateOf(Asset<RunAwayAction>(("maxDistance", 3f))), rest = StateOf(Asset<RecoveryAction>(("regenerationRate", 50f)));
+        Link(fight, Asset<AndCondition>(("andConditions", ListOf<Condition>(Asset<OnDamageTaken>(("distance", 5f)), Asset<LowHealthCondition>(("lowhpvalue", 40f))))), flee);
+        Link(flee, Asset<IsAtDestinationCondition>(), rest);
+        Link(rest, Asset<FullHealthCondition>(), fight);
         Health h = null;
-        Build(fight, V(2, 0), default, () => { h = Hp(g); Ways(V(-5, 0), V(9, 0)); });
+        Build(fight, Flat(2, 0), default, () => { h = Target(enemyObject); Ways(Flat(-5, 0), Flat(9, 0)); });
         Run(1); h.LooseHp(20, default);
-        Run(5); Is(fight);
+        Run(5); AssertIn(fight);
         h.hp = 30;
-        Run(1); Is(fight);
+        Run(1); AssertIn(fight);
         h.LooseHp(1, default);
-        Run(1); Is(flee);
-        Run(125); Assert.Equal(V(9, 0), At);
-        Is(rest);
-        Run(100); Assert.Equal((100f, fight), (h.hp, e.currentState));
+        Run(1); AssertIn(flee);
+        Run(125); Assert.Equal(Flat(9, 0), At);
+        AssertIn(rest);
+        Run(100); Assert.Equal((100f, fight), (h.hp, enemy.currentState));
     }
 
     [Fact]
     public void Stalker()
     {
-        Build(S(Asset<StalkerAttackAction>(), Asset<ConsumeManaAction>(("quantity", 10f))), default, V(0, 6), () =>
+        Build(StateOf(Asset<StalkerAttackAction>(), Asset<ConsumeManaAction>(("quantity", 10f))), default, Flat(0, 6), () =>
         {
-            g.AddComponent<Rigidbody>().useGravity = false;
-            Scenes.Box(g, Vector3.one);
-            g.AddComponent<StalkerEnemy>();
-            p.tag = "Player";
+            enemyObject.AddComponent<Rigidbody>().useGravity = false;
+            Scenes.Box(enemyObject, Vector3.one);
+            enemyObject.AddComponent<StalkerEnemy>();
+            target.tag = "Player";
         });
-        Mana m = p.GetComponent<Mana>();
+        Mana m = target.GetComponent<Mana>();
         Run(60); Assert.InRange(m.mana, 89, 91);
         Run(60); Assert.Equal(0, m.mana);
-        Assert.True(e == null);
+        Assert.True(enemy == null);
     }
 
     [Fact]
     public void TransitionWeights()
     {
-        State a = S(), b = S(), c = S();
-        F t = Fl(true);
-        Go(a, t, b, 1); Go(a, t, c, 3); Go(a, t, b, 2); Go(a, Fl(), b, 9);
+        State a = StateOf(), b = StateOf(), c = StateOf();
+        Switch t = Switched(true);
+        Link(a, t, b, 1); Link(a, t, c, 3); Link(a, t, b, 2); Link(a, Switched(), b, 9);
         Build(a);
-        Run(1); Is(c);
+        Run(1); AssertIn(c);
     }
 
     [Fact]
     public void NegateAndOr()
     {
-        Condition t = Fl(true), n = Fl();
+        Condition t = Switched(true), n = Switched();
         Condition And(bool neg, params Condition[] c) => Asset<AndCondition>(("andConditions", c.ToList()), ("negate", neg));
         Condition Or(params Condition[] c) => Asset<OrCondition>(("orConditions", c.ToList()));
-        bool[] got = new[] { And(false, t, t), And(false, n, t), And(true, t, n), Or(n, t), Or(n, n), Asset<F>(("negate", true)) }.Select(c => c.DoTest(null)).ToArray();
+        bool[] got = new[] { And(false, t, t), And(false, n, t), And(true, t, n), Or(n, t), Or(n, n), Asset<Switch>(("negate", true)) }.Select(c => c.DoTest(null)).ToArray();
         Assert.Equal(new[] { true, false, true, true, false, true }, got);
     }
 
     [Fact]
     public void TimerRearms()
     {
-        State s = S(Asset<global::Investigate>(("timerName", "t"), ("time", .5f)));
-        Go(s, Asset<EndOfTimerCondition>(("timerName", "t"), ("time", .5f)), s, 0, Rc("f"));
+        State s = StateOf(Asset<global::Investigate>(("timerName", "t"), ("time", .5f)));
+        Link(s, Asset<EndOfTimerCondition>(("timerName", "t"), ("time", .5f)), s, 0, Record("f"));
         Build(s);
-        Run(1); e.floatDictionary.SetValue("t", 0);
-        Run(1); Assert.Equal(("f", .5f), (log, e.floatDictionary.GetValue("t")));
+        Run(1); enemy.floatDictionary.SetValue("t", 0);
+        Run(1); Assert.Equal(("f", .5f), (log, enemy.floatDictionary.GetValue("t")));
         Run(25); Assert.Equal("f", log);
         Run(10); Assert.Equal("ff", log);
     }
@@ -231,40 +231,40 @@ public class AiTests : Play
     [Fact]
     public void CameraViewAndVanish()
     {
-        State s = S(), gone = S();
+        State s = StateOf(), gone = StateOf();
         gone.entryAction = Asset<VanishAction>();
-        Go(s, Asset<CameraViewCondition>(("viewAngle", 30f), ("viewDistance", 20f)), gone);
+        Link(s, Asset<CameraViewCondition>(("viewAngle", 30f), ("viewDistance", 20f)), gone);
         GameObject wall = null;
-        Build(s, V(5, 4), V(5, 0), () =>
+        Build(s, Flat(5, 4), Flat(5, 0), () =>
         {
-            e.tag = "Stalker";
-            g.AddComponent<StalkerEnemy>();
-            Scenes.Box(g, Vector3.one);
-            Add<Camera>("C", V(5, -5, 1)).tag = "MainCamera";
-            Scenes.Box(wall = new GameObject("Wall"), Vector3.one).transform.position = V(5, 2);
+            enemy.tag = "Stalker";
+            enemyObject.AddComponent<StalkerEnemy>();
+            Scenes.Box(enemyObject, Vector3.one);
+            Add<Camera>("C", Flat(5, -5, 1)).tag = "MainCamera";
+            Scenes.Box(wall = new GameObject("Wall"), Vector3.one).transform.position = Flat(5, 2);
         });
-        Run(5); Is(s);
-        wall.transform.position = V(50, 50);
-        Run(1); Assert.True(e == null);
+        Run(5); AssertIn(s);
+        wall.transform.position = Flat(50, 50);
+        Run(1); Assert.True(enemy == null);
     }
 
     [Fact]
     public void PlayerSightAndLook()
     {
         int n = LayerMask.NameToLayer("Nightmare");
-        Build(S(), V(0, 6, 1), V(0, 0, 1), () =>
+        Build(StateOf(), Flat(0, 6, 1), Flat(0, 0, 1), () =>
         {
-            Add<Camera>("C", V(0, -5, 1)).tag = "MainCamera";
-            p.tag = "Player";
-            Add<PlayerSight>("Sight", p.transform.position, p.transform);
-            g.layer = n;
-            Scenes.Box(g, Vector3.one);
-            g.AddComponent<PlayerLook>();
-            e.transform.LookAt(p.transform);
+            Add<Camera>("C", Flat(0, -5, 1)).tag = "MainCamera";
+            target.tag = "Player";
+            Add<PlayerSight>("Sight", target.transform.position, target.transform);
+            enemyObject.layer = n;
+            Scenes.Box(enemyObject, Vector3.one);
+            enemyObject.AddComponent<PlayerLook>();
+            enemy.transform.LookAt(target.transform);
         });
         Condition sight = Asset<PlayerSightCondition>(), look = Asset<LookAroundCondition>();
-        Run(2); Assert.True(sight.DoTest(e) && look.DoTest(e));
-        Scenes.Box(new GameObject("Veil") { layer = n }, Vector3.one).transform.position = V(0, 3, 1);
-        Run(1); Assert.False(sight.DoTest(e));
+        Run(2); Assert.True(sight.DoTest(enemy) && look.DoTest(enemy));
+        Scenes.Box(new GameObject("Veil") { layer = n }, Vector3.one).transform.position = Flat(0, 3, 1);
+        Run(1); Assert.False(sight.DoTest(enemy));
     }
 }

@@ -13,13 +13,13 @@ public class MenuTests : Play
     // Before the player on its object: logs when its source was silent, and its clip.
     class Ear : MonoBehaviour
     {
-        public List<float> t = new List<float>();
-        public List<AudioClip> c = new List<AudioClip>();
-        void Update() { var s = GetComponent<AudioSource>(); if (!s.isPlaying) { t.Add(Time.time); c.Add(s.clip); } }
+        public List<float> times = new List<float>();
+        public List<AudioClip> clips = new List<AudioClip>();
+        void Update() { var s = GetComponent<AudioSource>(); if (!s.isPlaying) { times.Add(Time.time); clips.Add(s.clip); } }
     }
 
     delegate void Getter(out float v);
-    static int At => SceneManager.GetActiveScene().buildIndex;
+    static int SceneIndex => SceneManager.GetActiveScene().buildIndex;
 
     [Fact]
     public void Dialog()
@@ -69,10 +69,10 @@ public class MenuTests : Play
         found.name = "Found";
         inv.inventory.Add(held);
         GameObject a = null, b = null;
-        GameObject M(Item i, float x) => Scenes.Box(Host.Set(Host.Set(Add<Memory>("Memory", new Vector3(x, 0, 0)), "myMemory", i), "inv", inv).gameObject, Vector3.one).gameObject;
+        GameObject MemoryOf(Item i, float x) => Scenes.Box(Host.Set(Host.Set(Add<Memory>("Memory", new Vector3(x, 0, 0)), "myMemory", i), "inv", inv).gameObject, Vector3.one).gameObject;
         Scene(() =>
         {
-            (a, b) = (M(found, 0), M(held, 5));
+            (a, b) = (MemoryOf(found, 0), MemoryOf(held, 5));
             Scenes.Box(Add<Rigidbody>("Player", new Vector3(0, 2, 0)).gameObject, Vector3.one);
         });
         Run(1);
@@ -114,11 +114,11 @@ public class MenuTests : Play
         Run(10); Assert.Equal("LogoOn", logo.sprite.name);
         Run(110); Assert.True(panel.activeSelf);
         Run(10); Assert.False(panel.activeSelf);
-        Run(10); Assert.Equal(0, At);
-        Run(10); Assert.Equal(1, At);
+        Run(10); Assert.Equal(0, SceneIndex);
+        Run(10); Assert.Equal(1, SceneIndex);
         Host.Load(0);
         Run(1, KeyCode.Escape);
-        Assert.Equal(1, At);
+        Assert.Equal(1, SceneIndex);
     }
 
     [Fact]
@@ -136,7 +136,7 @@ public class MenuTests : Play
         Assert.True(Host.quit);
         menu.Play();
         Run(1);
-        Assert.Equal(2, At);
+        Assert.Equal(2, SceneIndex);
         Assert.True(!Cursor.visible && Cursor.lockState == CursorLockMode.Locked);
     }
 
@@ -155,7 +155,7 @@ public class MenuTests : Play
         Run(1); Run(1, KeyCode.Escape);
         pause.ReturnToMainMenu();
         Run(1);
-        Assert.Equal(1, At);
+        Assert.Equal(1, SceneIndex);
         Assert.Equal(0.5f, Time.timeScale);
     }
 
@@ -193,11 +193,11 @@ public class MenuTests : Play
             Host.Set(Host.Set(anim, "footsteps", new[] { a }), "sounds", new[] { b, c });
         });
         Run(7200);
-        var played = music.c.Skip(1).ToList();
+        var played = music.clips.Skip(1).ToList();
         Assert.Equal(3, played.Distinct().Count());
         Assert.All(played.Zip(played.Skip(1)), p => Assert.NotEqual(p.First, p.Second));
-        Assert.InRange(sfx.t.Count, 5, 80);
-        Assert.All(sfx.t.Zip(sfx.t.Skip(1)), p => Assert.InRange(p.Second - p.First, 1.5f, 30.6f));
+        Assert.InRange(sfx.times.Count, 5, 80);
+        Assert.All(sfx.times.Zip(sfx.times.Skip(1)), p => Assert.InRange(p.Second - p.First, 1.5f, 30.6f));
         var source = anim.GetComponent<AudioSource>();
         foreach (var (e, clip) in new[] { ("JumpSound", b), ("PunchSound", b), ("Dash", c), ("Dance", c), ("FootStepSound", a) })
         {
