@@ -161,6 +161,35 @@ public class AiTests : Play
     }
 
     [Fact]
+    public void TargetLookingAndLookAt2()
+    {
+        Build(StateOf(Asset<LookAt2>()), default, Flat(0, 6), () => Scenes.Box(enemyObject, Vector3.one));
+        Condition sees = Asset<TargetLookingCondition>(("maxDistance", 10)), seen = Asset<TargetLookingCondition>(("maxDistance", 10), ("inverse", true));
+        Run(1);
+        Assert.True(sees.DoTest(enemy) && !seen.DoTest(enemy));
+        target.transform.LookAt(enemy.transform);
+        Assert.True(seen.DoTest(enemy));
+        enemyObject.GetComponent<UnityEngine.AI.NavMeshAgent>().speed = 0;
+        enemy.GetAgent().SetDestination(Flat(5, 0));
+        Run(1); Assert.True(enemy.transform.forward == Vector3.right);
+    }
+
+    [Fact]
+    public void RangedAnimation()
+    {
+        GameObject shot = null;
+        Build(StateOf(), default, Flat(0, 6), () => Host.Prefab(shot = new GameObject("Shot")).AddComponent<Rigidbody>(), typeof(RangedAnimationController));
+        var ranged = (RangedAnimationController)enemy.animationController;
+        Host.Set(Host.Set(Host.Set(ranged, "bulletPrefab", shot), "offSet", 1f), "bulletVelocity", 10f);
+        ranged.animator.SetBool("Shoot", true);
+        ranged.EndBool("Shoot");
+        ranged.Attack();
+        Rigidbody bullet = GameObject.Find("Shot(Clone)").GetComponent<Rigidbody>();
+        Assert.Equal((Flat(0, 10), Flat(0, 1, .5f)), (bullet.velocity, bullet.transform.position));
+        Assert.False(ranged.animator.GetBool("Shoot"));
+    }
+
+    [Fact]
     public void FleeAndRecover()
     {
         State fight = StateOf(), flee = StateOf(Asset<RunAwayAction>(("maxDistance", 3f))), rest = StateOf(Asset<RecoveryAction>(("regenerationRate", 50f)));
@@ -180,20 +209,32 @@ public class AiTests : Play
         Run(100); Assert.Equal((100f, fight), (h.hp, enemy.currentState));
     }
 
+    void BuildStalker(Action consume, bool parry) => Build(StateOf(Asset<StalkerAttackAction>(), consume), default, Flat(0, 6), () =>
+    {
+        enemyObject.AddComponent<Rigidbody>().useGravity = false;
+        Scenes.Box(enemyObject, Vector3.one);
+        enemyObject.AddComponent<StalkerEnemy>();
+        (target.tag, target.parry) = ("Player", parry);
+        Host.Set(target, "timer", 99f);
+    });
+
     [Fact]
     public void Stalker()
     {
-        Build(StateOf(Asset<StalkerAttackAction>(), Asset<ConsumeManaAction>(("quantity", 10f))), default, Flat(0, 6), () =>
-        {
-            enemyObject.AddComponent<Rigidbody>().useGravity = false;
-            Scenes.Box(enemyObject, Vector3.one);
-            enemyObject.AddComponent<StalkerEnemy>();
-            target.tag = "Player";
-        });
+        BuildStalker(Asset<ConsumeManaAction>(("quantity", 10f)), false);
         Mana m = target.GetComponent<Mana>();
         Run(60); Assert.InRange(m.mana, 89, 91);
         Run(60); Assert.Equal(0, m.mana);
         Assert.True(enemy == null);
+    }
+
+    [Fact]
+    public void StalkerParriedWithPercentageDrain()
+    {
+        BuildStalker(Asset<ConsumeManaAction>(("quantity", 1f), ("isPercentage", true)), true);
+        Mana m = target.GetComponent<Mana>();
+        Run(2); Assert.Equal(98.01f, m.mana, 3);
+        Run(120); Assert.True(enemy == null && m.mana > 10);
     }
 
     [Fact]
