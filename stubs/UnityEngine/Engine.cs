@@ -22,7 +22,8 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         internal static IEnumerable<GameObject> Live() => objects.Where(g => g.inScene && !g.destroyed && g.activeInHierarchy).ToList();
-        static IEnumerable<Behaviour> Behaviours() => Live().SelectMany(g => g.components).OfType<Behaviour>().ToList();
+        internal static List<T> Components<T>() => Live().SelectMany(g => g.components).OfType<T>().ToList();
+        static List<Behaviour> Behaviours() => Components<Behaviour>();
 
         internal static MethodInfo Method(Type type, string name)
         {

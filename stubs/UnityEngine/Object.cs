@@ -24,7 +24,7 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.dontDestroy = true;
         }
         public static T FindObjectOfType<T>() where T : Object =>
-            Engine.Live().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+            Engine.Components<T>().FirstOrDefault();
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             GameObject source = original as GameObject ?? (original as Component).gameObject;

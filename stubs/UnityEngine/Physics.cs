@@ -99,7 +99,7 @@ namespace UnityEngine
         internal static HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
         internal static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>(), triggers = new HashSet<(Collider, Collider)>();
 
-        static List<Collider> Colliders() => Engine.Live().SelectMany(g => g.components).OfType<Collider>().Where(c => c.enabled).ToList();
+        static List<Collider> Colliders() => Engine.Components<Collider>().Where(c => c.enabled).ToList();
 
         public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore = true)
         {
@@ -120,7 +120,7 @@ namespace UnityEngine
         {
             List<Collider> colliders = Colliders();
             var touching = new HashSet<(Collider, Collider)>();
-            foreach (Rigidbody rb in Engine.Live().SelectMany(g => g.components).OfType<Rigidbody>().ToList())
+            foreach (Rigidbody rb in Engine.Components<Rigidbody>())
             {
                 Vector3 change = rb.pending;
                 rb.pending = Vector3.zero;
