@@ -12,9 +12,11 @@ using UnityEngine.Video;
 public static class Scenes
 {
     public const KeyCode Attack = KeyCode.J, Focus = KeyCode.G, Dash = KeyCode.C, Push = KeyCode.E, Pull = KeyCode.R, Parry = KeyCode.V;
+    static AudioMixer mixer; // the mixer asset: one for every load of scene 1
 
     public static void Register()
     {
+        mixer = new AudioMixer { name = "Mixer" };
         Host.Register(0, Intro);
         Host.Register(1, MainMenu);
         Host.Register(2, Level);
@@ -60,7 +62,7 @@ public static class Scenes
     {
         Add<MainMenuBehaviour>("Main Menu");
         AudioManager audio = Add<AudioManager>("Audio Manager");
-        audio.mixer = new AudioMixer { name = "Mixer" };
+        audio.mixer = mixer;
         AudioSettingsUIController settings = Add<AudioSettingsUIController>("Audio Settings");
         settings.audioManager = audio;
         (settings.masterSlider = Add<Slider>("Master")).onValueChanged.AddListener(audio.SetMasterVolume);
@@ -156,6 +158,7 @@ public static class Scenes
         Box(plate.transform.GetChild(0).gameObject, new Vector3(2, 1, 2), true);
         MovingPlatform platform = Add<MovingPlatform>("Moving Platform", new Vector3(6, 0, 10));
         Box(platform.gameObject, new Vector3(3, 0.5f, 3));
+        Box(platform.gameObject, new Vector3(3, 2, 3), true);
         platform.conditionChecker = platform.gameObject.AddComponent<ConditionCkecker>();
         Host.Set(platform.conditionChecker, "conditionsAND", new List<Triggers> { plate });
         platform.origin = new GameObject("Platform Origin").transform;

@@ -197,14 +197,19 @@ public class AiTests : Play
         Link(flee, Asset<IsAtDestinationCondition>(), rest);
         Link(rest, Asset<FullHealthCondition>(), fight);
         Health h = null;
-        Build(fight, Flat(2, 0), default, () => { h = Target(enemyObject); Ways(Flat(-5, 0), Flat(9, 0)); });
+        Build(fight, Flat(2, 0), default, () =>
+        {
+            (h = Target(enemyObject)).GetComponent<Rigidbody>().isKinematic = false;
+            Scenes.Box(new GameObject("Floor"), Flat(40, 40, 1)).transform.position = Flat(0, 0, -1);
+            Ways(Flat(-5, 0), Flat(9, 0));
+        });
         Run(1); h.LooseHp(20, default);
         Run(5); AssertIn(fight);
         h.hp = 30;
         Run(1); AssertIn(fight);
         h.LooseHp(1, default);
         Run(1); AssertIn(flee);
-        Run(125); Assert.Equal(Flat(9, 0), At);
+        Run(125); Assert.True(DistanceTo(Flat(9, 0)) < 1e-3f);
         AssertIn(rest);
         Run(100); Assert.Equal((100f, fight), (h.hp, enemy.currentState));
     }

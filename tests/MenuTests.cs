@@ -175,6 +175,8 @@ public class MenuTests : Play
         Get<MainMenuBehaviour>("Main Menu").Play();
         Run(1);
         Assert.True(audio.mixer.GetFloat("_masterVolume", out db) && db == 0);
+        Host.Load(1); Run(1);
+        Assert.Equal(0.1f, Get<Slider>("Sfx").value, 4);
     }
 
     [Fact]

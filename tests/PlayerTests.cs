@@ -102,6 +102,7 @@ public class PlayerTests : Play
         Assert.True(c.dashing && p.GetComponent<Health>().immortality);
         Run(40, KeyCode.D);
         Assert.False(c.dashing || p.GetComponent<Health>().immortality);
+        Assert.InRange(p.transform.position.x, 7, 9);
     }
 
     [Fact]
@@ -148,9 +149,12 @@ public class PlayerTests : Play
         Run(1, Scenes.Parry);
         Assert.True(h.parry);
         Run(50);
+        h.LooseHp(10, Vector3.zero);
         Assert.True(h.parry);
         Run(15);
         Assert.False(h.parry);
+        h.LooseHp(10, Vector3.zero);
+        Assert.Equal(90, h.hp);
     }
 
     [Fact]
@@ -217,9 +221,10 @@ public class PlayerTests : Play
     public void PlayerAnimation()
     {
         GameObject p = Level();
-        Run(30, KeyCode.D);
+        Run(30, KeyCode.A);
         Assert.True(Model().GetFloat("Speed") > 0.9f);
         Run(1, KeyCode.Space, Scenes.Dash, Scenes.Attack, Scenes.Parry, KeyCode.T);
+        Assert.Equal(0, Model().GetFloat("Speed"));
         foreach (string t in new[] { "Jump", "Dash", "Attack", "Parry", "Dance" }) Assert.True(Model().GetBool(t), t);
         Assert.Equal(1, Layer("Attack"));
         Assert.Equal(1, Layer("Parry"));

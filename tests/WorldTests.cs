@@ -64,10 +64,10 @@ public class WorldTests : Play
     [Fact]
     public void MovingPlatformCarries()
     {
-        Level();
+        Transform r = Level().transform;
         var m = Get<MovingPlatform>("Moving Platform");
-        m.destination.position = Vec(6, 0, 12); Scenes.Box(m.gameObject, Vec(3, 2, 3), true);
-        Transform r = Body("Rider", Vec(6, 1, 10)).transform;
+        m.destination.position = Vec(6, 0, 12);
+        r.position = Vec(6, 1, 10);
         Run(30); Near(Vec(6, 0, 10), m.transform.position);
         Get<Triggers>("Pressure Plate").active = true;
         Run(60); Near(Vec(6, 0, 11), m.transform.position);
@@ -78,6 +78,10 @@ public class WorldTests : Play
         float z = m.transform.position.z;
         Assert.InRange(z, 11, 11.9f);
         Assert.Equal(z, r.position.z, 1);
+        m.OnReload();
+        Run(60); Near(Vec(6, 0, 11), m.transform.position);
+        r.position = Vec(0, 1, 0); Run(2);
+        Assert.Null(r.parent);
     }
 
     [Fact]
@@ -231,6 +235,8 @@ public class WorldTests : Play
         Assert.Equal(3, Time.timeScale);
         Run(1, KeyCode.LeftArrow); Assert.Equal(2, Time.timeScale);
         Run(1, KeyCode.DownArrow); Assert.Equal(1, Time.timeScale);
+        Run(1, KeyCode.LeftArrow); Run(1); Run(1, KeyCode.LeftArrow);
+        Assert.Equal(0, Time.timeScale);
     }
 
     [Fact]

@@ -10,7 +10,11 @@ namespace UnityEngine.AI
         public bool hasPath { get; private set; }
         public bool pathPending => false;
         public Vector3 velocity { get; private set; }
-        public float remainingDistance => hasPath ? Vector3.Distance(transform.position, destination) : 0;
+        // An agent within 1e-3 of its destination has arrived, whatever the physics did to its height.
+        public float remainingDistance
+        {
+            get { float d = hasPath ? Vector3.Distance(transform.position, destination) : 0; return d > 1e-3f ? d : 0; }
+        }
 
         public bool SetDestination(Vector3 target)
         {

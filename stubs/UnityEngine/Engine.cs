@@ -214,7 +214,8 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
-        public static float timeScale { get; set; } = 1;
+        static float scale = 1;
+        public static float timeScale { get => scale; set { if (value >= 0 && value <= 100) scale = value; } } // out of range: kept
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; internal set; }
         public static double realtimeSinceStartupAsDouble { get; internal set; }

@@ -43,7 +43,7 @@ public class CharacterAnimationController : MonoBehaviour
 
     void Idle()
     {
-        if (horizontal < 0 || vertical < 0)
+        if (horizontal == 0 && vertical == 0)
         {
             animator.SetFloat("Speed", 0);
             

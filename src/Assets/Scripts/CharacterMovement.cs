@@ -21,6 +21,7 @@ public class CharacterMovement : MonoBehaviour
     [SerializeField]
     private float gravityScale = 5.0f;
     Rigidbody rb;
+    PlayerController playerController;
     [SerializeField]
     private Transform cameraTransform;
 
@@ -37,6 +38,7 @@ public class CharacterMovement : MonoBehaviour
         jump = false;
         noClip = false;
         rb = gameObject.GetComponent<Rigidbody>();
+        playerController = GetComponent<PlayerController>();
         ps = GetComponentInChildren<ParticleSystem>();
     }
 
@@ -54,7 +56,7 @@ public class CharacterMovement : MonoBehaviour
 
     private void FixedUpdate()
     {
-        if (!PauseMenuBehaviour.isPaused)
+        if (!PauseMenuBehaviour.isPaused && !playerController.dashing)
         {
             float currentSpeedHorizontal = Input.GetAxis("Horizontal");
             float verticalMove = Input.GetAxis("Vertical");

@@ -51,6 +51,7 @@ public class MovingPlatform : MonoBehaviour
     public void OnReload()
     {
         timer = 0;
+        positiveDirection = true;
         endPoint = destination;
     }
 

@@ -16,7 +16,7 @@ public class Dash : Abilities
             if (player.zInput != 0 || player.xInput != 0)
             {
                 player.manaScript.mana -= manaCost;
-                Vector3 direction = player.transform.forward * player.zInput + player.transform.right * player.xInput;
+                Vector3 direction = player.transform.forward;
                 player.rb.velocity = direction * moveForce;
                 player.healthScript.immortality = true;
                 player.immortalityTimer = immortalityTimer;
