@@ -31,7 +31,7 @@ namespace UnityEngine.AI
 
         void Update()
         {
-            if (!hasPath || isStopped || remainingDistance <= Mathf.Max(stoppingDistance, 1e-3f))
+            if (!hasPath || isStopped || remainingDistance <= stoppingDistance)
             {
                 velocity = Vector3.zero;
                 return;
