@@ -133,9 +133,11 @@ public class AiTests : Play
     {
         Build(StateOf(Asset<AttackAction>(("damage", 10f), ("timerTotal", 1f))), default, Flat(0, 1.5f), () => enemyObject.AddComponent<Rigidbody>().isKinematic = true, typeof(MeleeAnimationController));
         Host.Set(enemy.animationController, "damage", 5f);
-        Run(70); Assert.Equal(90, target.hp);
+        Run(1); Assert.Equal(90, target.hp);
         Run(40); Assert.Equal(90, target.hp);
-        Run(20); Assert.Equal(80, target.hp);
+        Run(25); Assert.Equal(80, target.hp);
+        Scenes.Box(new GameObject("Wall"), Vector3.one * .2f).transform.position = Flat(0, .8f);
+        Run(60); Assert.Equal(80, target.hp);
         ((MeleeAnimationController)enemy.animationController).Attack();
         Assert.Equal(75, target.hp);
     }
@@ -286,8 +288,8 @@ public class AiTests : Play
             enemy.tag = "Stalker";
             enemyObject.AddComponent<StalkerEnemy>();
             Scenes.Box(enemyObject, Vector3.one);
-            Add<Camera>("C", Flat(5, -5, 1)).tag = "MainCamera";
-            Scenes.Box(wall = new GameObject("Wall"), Vector3.one).transform.position = Flat(5, 2);
+            Add<Camera>("C", Flat(5, -2, 1)).tag = "MainCamera";
+            Scenes.Box(wall = new GameObject("Wall"), Vector3.one).transform.position = Flat(5, 3);
         });
         Run(5); AssertIn(s);
         wall.transform.position = Flat(50, 50);
@@ -312,5 +314,7 @@ public class AiTests : Play
         Run(2); Assert.True(sight.DoTest(enemy) && look.DoTest(enemy));
         Scenes.Box(new GameObject("Veil") { layer = n }, Vector3.one).transform.position = Flat(0, 3, 1);
         Run(1); Assert.False(sight.DoTest(enemy));
+        Object.Destroy(enemyObject);
+        Run(1); Assert.Empty(PlayerSight.gameObjects);
     }
 }

@@ -157,6 +157,8 @@ public class MenuTests : Play
         Run(1);
         Assert.Equal(1, SceneIndex);
         Assert.Equal(0.5f, Time.timeScale);
+        Scene(() => Add<PauseMenuBehaviour>("Pause").menu = new GameObject("Menu"));
+        Run(1, KeyCode.Escape); Assert.Equal(0.5f, Time.timeScale);
     }
 
     [Fact]
@@ -177,6 +179,9 @@ public class MenuTests : Play
         Assert.True(audio.mixer.GetFloat("_masterVolume", out db) && db == 0);
         Host.Load(1); Run(1);
         Assert.Equal(0.1f, Get<Slider>("Sfx").value, 4);
+        (audio = Get<AudioManager>("Audio Manager")).mixer = new AudioMixer();
+        Host.Load(2);
+        Assert.False(audio.mixer.GetFloat("_masterVolume", out db));
     }
 
     [Fact]

@@ -123,7 +123,11 @@ public class PlayerTests : Play
         Assert.False(box.condition);
         Assert.InRange(box.transform.position.z, 8.5f, 10);
         Enemy().transform.position = new Vector3(0, 1, 5);
-        Run(1);
+        Run(1); Run(1, Scenes.Pull); Run(1);
+        Enemy().transform.position = new Vector3(3, 1, 5);
+        Run(30, Scenes.Pull);
+        Assert.True(Enemy().transform.position.z < 8);
+        Enemy().transform.position = new Vector3(0, 1, 5);
         Run(60, Scenes.Pull);
         Assert.True(Enemy().transform.position.z > 10);
     }

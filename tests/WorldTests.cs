@@ -37,11 +37,14 @@ public class WorldTests : Play
         Rigidbody w = Body("Box", Vec(20, 1, 0)), x = Body("W", Vec(29, 0.5f, 0));
         heavy.gameObject.AddComponent<HeavyPressurePlate>().weights.AddRange(new[] { x.gameObject, box.gameObject });
         Run(30); Assert.True(plate.active && !heavy.active && !plate2.active);
-        box.position = Vec(0, 0.5f, 10); Run(3);
+        box.position = Vec(0, 0.5f, 10); x.transform.position = Vec(0, 0.5f, 11.2f); Run(3);
+        x.transform.position = Vec(29, 0.5f, 0); Run(3);
         Assert.True(plate2.active);
         box.position = Vec(31, 0.5f, 1);
-        w.transform.position = Vec(20, 0.5f, 5); Run(3);
+        w.transform.position = Vec(30.5f, 0.5f, -1.5f); Run(3);
         Assert.True(heavy.active && plate.active && !plate2.active);
+        w.transform.position = Vec(20, 0.5f, 5); Run(3);
+        Assert.True(heavy.active);
         x.transform.position = Vec(40, 0.5f, 0); Run(70);
         Assert.False(heavy.active || plate.active);
     }
@@ -82,6 +85,8 @@ public class WorldTests : Play
         Run(60); Near(Vec(6, 0, 11), m.transform.position);
         r.position = Vec(0, 1, 0); Run(2);
         Assert.Null(r.parent);
+        m.speed = 24; Run(30);
+        Assert.InRange(m.transform.position.z, 10, 12);
     }
 
     [Fact]
@@ -177,8 +182,11 @@ public class WorldTests : Play
         GameObject p = Level();
         p.AddComponent<WorldLimiter>();
         Scenes.Box(new GameObject("Barrier") { tag = "Barrier" }, Vec(0.2f, 4, 4), true).transform.position = Vec(2, 1, 0);
-        Camera.main.GetComponent<PostProcessVolume>().profile.TryGetSettings(out Vignette v);
+        var profile = Camera.main.GetComponent<PostProcessVolume>().profile;
+        profile.TryGetSettings(out Vignette v); profile.TryGetSettings(out DepthOfField f);
         p.transform.position = Vec(2, 1, 0); Run(3);
+        p.transform.position = Vec(2.5f, 1, 0); Run(1);
+        Assert.Equal(10, f.focusDistance.value);
         p.transform.position = Vec(7, 1, 0); Run(1);
         Assert.Equal(0.35f, v.intensity.value, 2);
         p.transform.position = Vec(13, 1, 0); Run(1);

@@ -88,6 +88,7 @@ namespace UnityEngine
         {
             if (o is GameObject g)
             {
+                SendAll(g, "OnDestroy");
                 foreach (Transform child in g.transform.children.ToList()) DestroyNow(child.gameObject);
                 foreach (Component c in g.components) c.destroyed = true;
                 g.transform.parent?.children.Remove(g.transform);
@@ -199,6 +200,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
+            foreach (GameObject g in objects.ToList()) DestroyNow(g);
             objects.Clear(); toDestroy.Clear(); coroutines.Clear(); scenes.Clear();
             pendingScene = activeScene = -1; building = quit = false; fixedTime = 0;
             Time.time = Time.deltaTime = 0; Time.timeScale = 1; Time.frameCount = 0; Time.realtimeSinceStartupAsDouble = 0;

@@ -34,6 +34,6 @@ public class HeavyPressurePlate : MonoBehaviour
     void OnTriggerExit(Collider other)
     {
         currentWeights.Remove(other.gameObject);
-        triggers.CheckInverse(false);
+        if (weights.Contains(other.gameObject)) triggers.CheckInverse(false);
     }
 }

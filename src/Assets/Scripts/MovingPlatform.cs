@@ -33,7 +33,7 @@ public class MovingPlatform : MonoBehaviour
             if (Vector3.Distance(transform.position, endPoint.position) > 0.1f)
             {
                 if (positiveDirection) timer += Time.deltaTime * speed;
-                else timer -= Time.deltaTime * speed;
+                else timer = Mathf.Max(0, timer - Time.deltaTime * speed);
                 transform.position = Vector3.MoveTowards(origin.position, destination.position, timer);
             }
             else

@@ -20,6 +20,7 @@ public class PauseMenuBehaviour : MonoBehaviour
         cursorHotspot = Vector2.zero;
         Cursor.SetCursor(cursorTexture, cursorHotspot, CursorMode.ForceSoftware);
         isPaused = false;
+        timeScale = Time.timeScale;
         if (menu != null) isPaused = menu.activeSelf;
         Cursor.lockState = CursorLockMode.Locked;
     }

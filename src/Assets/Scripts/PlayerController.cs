@@ -172,6 +172,7 @@ public class PlayerController : MonoBehaviour
 
     public void EndPushAndPull()
     {
+        (abilities[3].ability as PushAndPull2)?.EndPushAndPull();
         if (currentTarget != null)
         {
             currentTarget.Manipulation(false);

@@ -47,7 +47,7 @@ public class PostProcessingController : MonoBehaviour
             grain.intensity.value = 1 * distance / maxDistance;
             lensDistortion.intensity.value = 40 * distance / maxDistance;
             vignette.intensity.value = 0.7f * distance / maxDistance;
-            if (depthOfField.focusDistance.value <= 10f && distance != 0) {
+            if (maxDistance / distance <= 10f && distance != 0) {
                 depthOfField.focusDistance.value = maxDistance / distance;
             }
             else {

@@ -23,6 +23,6 @@ public class PressurePlate2 : MonoBehaviour
     }
 
     private void OnTriggerExit(Collider other) {
-        triggers.CheckInverse(false);    
+        if (acceptedTags.Contains(other.gameObject.tag)) triggers.CheckInverse(false);
     }
 }

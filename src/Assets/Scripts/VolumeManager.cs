@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class VolumeManager : MonoBehaviour
 {
-  public VolumeManager instance;
+  public static VolumeManager instance;
 
 
   public AudioManager audioManager;

@@ -80,4 +80,9 @@ public class PushAndPull2 : Abilities
             player.EndPushAndPull();
         }
     }
+
+    public void EndPushAndPull()
+    {
+        selectedObject = null;
+    }
 }

@@ -11,6 +11,11 @@ public class PlayerLook : MonoBehaviour , ILookAround
         PlayerSight.gameObjects.AddLast(gameObject);
     }
 
+    void OnDestroy()
+    {
+        PlayerSight.gameObjects.Remove(gameObject);
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -37,7 +37,7 @@ public class CameraViewCondition : Condition
 
 	private bool Raycast(Vector3 direction, FiniteStateMachine fsm)
 	{
-		if (Physics.Raycast(new Ray(fsm.target.position, fsm.transform.position - fsm.target.position), out RaycastHit hit, direction.magnitude))
+		if (Physics.Raycast(new Ray(fsm.target.position, fsm.transform.position - fsm.target.position), out RaycastHit hit, Vector3.Distance(fsm.target.position, fsm.transform.position)))
 		{
 			if (hit.collider.CompareTag("Stalker"))
 			{
