@@ -159,7 +159,7 @@ public static class Scenes
         MovingPlatform platform = Add<MovingPlatform>("Moving Platform", new Vector3(6, 0, 10));
         Box(platform.gameObject, new Vector3(3, 0.5f, 3));
         Box(platform.gameObject, new Vector3(3, 2, 3), true);
-        platform.conditionChecker = platform.gameObject.AddComponent<ConditionCkecker>();
+        platform.conditionChecker = platform.gameObject.AddComponent<ConditionChecker>();
         Host.Set(platform.conditionChecker, "conditionsAND", new List<Triggers> { plate });
         platform.origin = new GameObject("Platform Origin").transform;
         platform.origin.position = platform.transform.position;

@@ -11,8 +11,8 @@ public class WorldTests : Play
     static Vector3 Vec(float x, float y, float z) => new Vector3(x, y, z);
     static void Near(Vector3 want, Vector3 got, float d = 0.05f) => Assert.True(Vector3.Distance(want, got) < d, $"{got} != {want}");
     static Triggers Trigger(bool on = false) { var t = new GameObject("T").AddComponent<Triggers>(); t.active = on; return t; }
-    static ConditionCkecker Checker(Component on, params Triggers[] and) => Host.Set(on.gameObject.AddComponent<ConditionCkecker>(), "conditionsAND", and.ToList());
-    static ConditionCkecker WithOr(ConditionCkecker c, params Triggers[] or) => Host.Set(c, "conditionsOR", or.ToList());
+    static ConditionChecker Checker(Component on, params Triggers[] and) => Host.Set(on.gameObject.AddComponent<ConditionChecker>(), "conditionsAND", and.ToList());
+    static ConditionChecker WithOr(ConditionChecker c, params Triggers[] or) => Host.Set(c, "conditionsOR", or.ToList());
     static Rigidbody Body(string tag, Vector3 p) { var r = Add<Rigidbody>(tag, p); r.tag = tag; Scenes.Box(r.gameObject, Vector3.one); return r; }
 
     [Fact]

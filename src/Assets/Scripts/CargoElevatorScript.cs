@@ -4,7 +4,7 @@ public class CargoElevatorScript : MonoBehaviour
 {
     public Vector3 targetPosition;
     public Vector3 basePosition;
-    public ConditionCkecker condition;
+    public ConditionChecker condition;
 
     // Start is called before the first frame update
     void Start()

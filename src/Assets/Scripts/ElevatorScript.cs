@@ -6,7 +6,7 @@ public class ElevatorScript : MonoBehaviour
     public Vector3 currentPos;
     public Vector3 targetPosition;
     public int whereAmI = 1;
-    public ConditionCkecker condition;
+    public ConditionChecker condition;
 
     // Start is called before the first frame update
     void Start()

@@ -4,7 +4,7 @@ public class Gate : MonoBehaviour
 {
     public bool isOpening;
     public Vector3 openPosition;
-    public ConditionCkecker condition;
+    public ConditionChecker condition;
     Vector3 closedPosition;
 
     // Start is called before the first frame update

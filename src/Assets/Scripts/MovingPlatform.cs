@@ -5,7 +5,7 @@ public class MovingPlatform : MonoBehaviour
 {
     private Dictionary<Collider, Transform> transformsParents = new();
 
-    public ConditionCkecker conditionChecker;
+    public ConditionChecker conditionChecker;
     public Transform destination;
     public Transform origin;
     public float speed;

@@ -9,13 +9,13 @@ public class BridgeBehaviour : MonoBehaviour
 
 
 
-    public ConditionCkecker condition;
+    public ConditionChecker condition;
 
     // Start is called before the first frame update
     void Start()
     {
         coll = GetComponent<Collider>();
-        condition = GetComponent<ConditionCkecker>();
+        condition = GetComponent<ConditionChecker>();
 
     }
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class ConditionCkecker : MonoBehaviour
+public class ConditionChecker : MonoBehaviour
 {
     [SerializeField] List<Triggers> conditionsAND;
     [SerializeField] List<Triggers> conditionsOR;
