@@ -10,6 +10,6 @@ public class IsAtDestinationCondition : Condition
             fsm.booleanDictionary.SetValue("escaping", false);
         }
 
-        return (bool)fsm.booleanDictionary.GetValue("escaping") && fsm.GetAgent().IsAtDestination();
+        return fsm.booleanDictionary.GetValue("escaping") && fsm.GetAgent().IsAtDestination();
     }
 }
